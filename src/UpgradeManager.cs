@@ -138,7 +138,7 @@ public class UpgradeManager : MonoBehaviour
         }
     }
 
-    private void Disable()
+    private void OnDisable()
     {
         if (_instance)
         {
