@@ -14,6 +14,9 @@ using UnityEngine.UI;
 public static class Scene
 {
     public static GameObject[] StoreItems;
+    // A new player's StaticVariables, read before any scene runs.
+    static readonly FieldInfo[] state = typeof(StaticVariables).GetFields();
+    static readonly object[] newPlayer = Array.ConvertAll(state, field => field.GetValue(null));
 
     /// <summary>
     /// A fresh scene; each setting "name=value" sets a StaticVariables field before the screen opens.
@@ -21,7 +24,10 @@ public static class Scene
     public static UpgradeManager Open(params string[] settings)
     {
         Host.Reset();
-        typeof(StaticVariables).TypeInitializer.Invoke(null, null);
+        for (int i = 0; i < state.Length; i++)
+        {
+            state[i].SetValue(null, newPlayer[i]);
+        }
         foreach (string setting in settings)
         {
             string[] pair = setting.Split('=', 2);
