@@ -8,25 +8,24 @@ public class PageAnimHandler : MonoBehaviour
 {
     public void Call_TweenOut()
     {
-        iTween.Stop(gameObject, true);
-        iTween.ScaleTo(gameObject, iTween.Hash(
-            "x", 0,
-            "y", 0,
-            "z", 0,
-            "time", 0.1f,
-            "easetype", iTween.EaseType.linear
-            ));
+        ScaleTo(0, 0.1f, iTween.EaseType.linear);
     }
 
     public void Call_TweenIn()
     {
+        ScaleTo(1, 0.3f, iTween.EaseType.spring);
+    }
+
+    // Replaces the page's running tween.
+    private void ScaleTo(float size, float time, iTween.EaseType easeType)
+    {
         iTween.Stop(gameObject, true);
         iTween.ScaleTo(gameObject, iTween.Hash(
-            "x", 1,
-            "y", 1,
-            "z", 1,
-            "time", 0.3f,
-            "easetype", iTween.EaseType.spring
+            "x", size,
+            "y", size,
+            "z", size,
+            "time", time,
+            "easetype", easeType
             ));
     }
 }
