@@ -244,9 +244,9 @@ public class UpgradeManager : MonoBehaviour
             case "Btn_PrevUpgrade":
                 if (StaticVariables.mi_Guntype == 1)
                 {
-                    // The guard lets the id go down to 0, which would index -1; the Prev buttons
-                    // are hidden once the id reaches 1, so the screen relies on them.
-                    if (mi_GunID != 0)
+                    // The guard stops the id at 1, the first gun: the Prev buttons hide there only
+                    // after the display delay, so a quick second tap still arrives.
+                    if (mi_GunID > 1)
                     {
                         mi_GunID--;
                         SelectGun(mi_GunID);
@@ -254,7 +254,7 @@ public class UpgradeManager : MonoBehaviour
                 }
                 else
                 {
-                    if (mi_GunID != 0)
+                    if (mi_GunID > 1)
                     {
                         mi_GunID--;
                         SelectGun(mi_GunID);

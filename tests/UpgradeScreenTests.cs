@@ -58,6 +58,11 @@ public class UpgradeScreenTests
         Assert.False(upgrade.mg_SniperGuns[0].activeSelf);
         Assert.True(upgrade.mg_BtnPrevS.activeSelf);
         Assert.True(upgrade.mg_XRay.activeSelf);
+        // Two quick taps, before the display delay hides Prev, stop at the first gun.
+        Scene.Command(upgrade, "Btn_PrevUpgrade");
+        Do(upgrade, "Btn_PrevUpgrade");
+        Assert.Equal(1, upgrade.mi_GunID);
+        Assert.True(upgrade.mg_SniperGuns[0].activeSelf);
         Do(upgrade, "Btn_NextUpgrade", "Btn_NextUpgrade", "Btn_NextUpgrade", "Btn_NextUpgrade");
         Assert.Equal("Titan", upgrade.Text_SniperGunName.text);
         Assert.False(upgrade.mg_BtnNextS.activeSelf);
