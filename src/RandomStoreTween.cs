@@ -51,10 +51,10 @@ public class RandomStoreTween : MonoBehaviour
         }
 
         // Destroy is deferred to end of frame, so an old highlight on the chosen item may still
-        // exist alongside this new one.
-        items[rand].AddComponent<ButtonHighLightScript>();
-        items[rand].GetComponent<ButtonHighLightScript>().changeAmount = 0.25f;
-        items[rand].GetComponent<ButtonHighLightScript>().totalTime = 0.65f;
+        // exist alongside this new one; the settings go to the new one that AddComponent returns.
+        ButtonHighLightScript highlight = items[rand].AddComponent<ButtonHighLightScript>();
+        highlight.changeAmount = 0.25f;
+        highlight.totalTime = 0.65f;
 
         // Resume runs after Stop above, restarting tweens on the chosen item only.
         iTween.Resume(items[rand], true);
