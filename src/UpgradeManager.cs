@@ -364,7 +364,7 @@ public class UpgradeManager : MonoBehaviour
         mg_Store.SetActive(true);
 
         // The tween drives SpriteFade, which is empty, so only the panel activation and the button
-        // sprite change are seen. No OnFadeComplete method is shown in this class.
+        // sprite change are seen. This class has no OnFadeComplete method to receive the end.
         iTween.ValueTo(mg_Store.gameObject, iTween.Hash(
         "from", 0,
         "to", 1,
@@ -529,8 +529,8 @@ public class UpgradeManager : MonoBehaviour
                 mg_BtnNextS.SetActive(false);
             }
 
-            // Prev hides at id 1 and Next hides at the last id, which keeps the Next and Prev
-            // buttons inside the array bounds.
+            // Prev hides at id 1 and Next hides at the last id, the ends where their guards in
+            // OnBtnClick stop the id.
             if (mi_GunID <= 1)
             {
                 mg_BtnPrevS.SetActive(false);
@@ -821,8 +821,8 @@ public class UpgradeManager : MonoBehaviour
     public void UnlockAllUpgrades()
     {
         Debug.Log("---- Unlocked Upgrades");
-        // Unlock all copies the reference strings, which the shown code treats as the fully
-        // unlocked state, so the equality checks in Check_BtnVisibility hide the unlock buttons.
+        // Copies the reference strings, which hold every gun unlocked, so the equality checks in
+        // Check_BtnVisibility hide the unlock buttons.
         StaticVariables.strUnlockedSnipers = StaticVariables.strUnlockedSniperRef;
         StaticVariables.strUnlockedAssaults = StaticVariables.strUnlockedAssaultRef;
         Check_GunAvailability();
